@@ -582,7 +582,7 @@ namespace iConverter
 
 			// The INI file sits beside the executable. Every key falls back to its default when it
 			// is missing.
-			IniFile.clsIniFile cls_if = new clsIniFile(Application.StartupPath + @"\iconverter.ini");
+			IniFile.clsIniFile cls_if = new clsIniFile(Path.Combine(Application.StartupPath, "iconverter.ini"));
 
 			//ｲﾒｰｼﾞﾀｲﾌﾟ
 			cmbImageType.SelectedIndex = cls_if.ReadInt("Image","Type",0);
@@ -652,6 +652,8 @@ namespace iConverter
 					//画像を変換する
 					image_converter(strArgs[i]);
 				}
+				// Mono hands the menu to the window after Load returns, which fails once Load has closed it.
+				this.Menu=null;
 				this.Close();
 			}
 		}
@@ -669,7 +671,11 @@ namespace iConverter
 		/// </summary>
 		private void mnuDownload_Click(object sender, System.EventArgs e)
 		{
-			Process.Start("http://downloads.example/index.html");
+			// Mono on Unix hands an address to the desktop's opener only through xdg-open.
+			if(Environment.OSVersion.Platform==PlatformID.Unix)
+				Process.Start("xdg-open","http://downloads.example/index.html");
+			else
+				Process.Start("http://downloads.example/index.html");
 		}
 
 		/// <summary>
@@ -688,7 +694,7 @@ namespace iConverter
 		public void set_ini_file()
 		{// 書込み
 
-			IniFile.clsIniFile cls_if = new clsIniFile(Application.StartupPath + @"\iconverter.ini");
+			IniFile.clsIniFile cls_if = new clsIniFile(Path.Combine(Application.StartupPath, "iconverter.ini"));
 
 			//ｲﾒｰｼﾞﾀｲﾌﾟ
 			cls_if.WriteString("Image","Type",cmbImageType.SelectedIndex.ToString());
@@ -871,7 +877,7 @@ namespace iConverter
 				}
 				// Only the file name is kept. Files with the same base name from different source
 				// folders map to the same output path.
-				strNewPath=tbxOutputFolder.Text + "\\" + Path.GetFileName(filename_base); 
+				strNewPath=Path.Combine(tbxOutputFolder.Text, Path.GetFileName(filename_base)); 
 			}
 
 			switch(type)
