@@ -93,7 +93,7 @@ namespace iConverter
 			this.MinimizeBox = false;
 			this.Name = "frmAboutBox";
 			this.ShowInTaskbar = false;
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "ﾊﾞｰｼﾞｮﾝ情報";
 			this.ResumeLayout(false);
 
