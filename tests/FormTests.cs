@@ -48,23 +48,24 @@ namespace iConverter.Tests
 		[Fact]
 		public void LoadShowsTheIniSettingsOrTheDefaults()
 		{
-			// Under the test host, Load takes the host's own arguments for files and warns that
-			// they are unsupported; the settings are read off the window at its first dialog.
+			// Under the test host, Load takes the host's own arguments for files: it asks the type
+			// when ChangeSelect is on, then warns that they are unsupported. The settings are read
+			// off the window at its first dialog.
 			string shown = null;
 			frmiconverter frm = null;
-			Action<Form> answer = f => { if (shown == null) shown = Settings(frm); f.Close(); };
+			Action<Form> answer = f => { if (shown == null) shown = f.GetType().Name + ":" + Settings(frm); f.Close(); };
 
 			File.WriteAllText(HostIni, "[Image]\nType=3\nJpegQuality=55\n[Size]\npx1=50\npy1=60\npx2=70\npy2=80\nType=2\n" +
 				"[Output]\nType=1\nFolder=/tmp/out\n[setting]\nEndMessage=0\nChangeSelect=0\nTopMost=1\n");
 			using (frm = new frmiconverter())
 				Answering(frm.Show, answer);
-			Assert.Equal("3,55,50,60,70,80,False,True,True,/tmp/out,False,False,True", shown);
+			Assert.Equal("MessageBoxForm:3,55,50,60,70,80,False,True,True,/tmp/out,False,False,True", shown);
 
 			File.Delete(HostIni);
 			shown = null;
 			using (frm = new frmiconverter())
 				Answering(frm.Show, answer);
-			Assert.Equal("0,80,100,100,100,100,False,False,False,,True,True,False", shown);
+			Assert.Equal("frmChangeSelect:0,80,100,100,100,100,False,False,False,,True,True,False", shown);
 		}
 
 		[Fact]
