@@ -7,6 +7,7 @@ using System.Text;
 using System.IO;
 using System.Drawing.Drawing2D;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 using BrowseFolder;
 using IniFile;
 
@@ -917,8 +918,8 @@ namespace iConverter
 			string filename_converd="";
 			int w,h;
 
-			// Only the extension is checked here. A supported extension on content that is not a
-			// valid image is not caught before the Bitmap constructor runs.
+			// Only the extension is checked here. Content that is not a valid image is caught where
+			// the Bitmap constructor runs.
 			if(get_image_type(filename)==-1)
 			{
 				MessageBox.Show(Path.GetFileName(filename) +"は対応していないﾌｧｲﾙ形式です", "i-converter",
@@ -942,7 +943,17 @@ namespace iConverter
 			}
 
 			//画像を作る
-			Bitmap Image1 = new Bitmap(filename);
+			Bitmap Image1;
+			try
+			{
+				Image1 = new Bitmap(filename);
+			}
+			catch(Exception)
+			{
+				MessageBox.Show(Path.GetFileName(filename) +"は画像として読み込めません", "i-converter",
+					MessageBoxButtons.OK,MessageBoxIcon.Warning);
+				return(1);
+			}
 
 			if(rbtnImageSize1.Checked==true)
 			{
@@ -954,10 +965,9 @@ namespace iConverter
 			else if(rbtnImageSize2.Checked==true)
 			{
 				// Percentage mode scales each axis on its own and truncates toward zero. Example:
-				// a 1023x767 image at 50% and 50% gives 511x383. A very small percentage on a
-				// narrow image can truncate to 0.
-				w=(int)(Image1.Width*(double)nudImageSizePX1.Value/100);
-				h=(int)(Image1.Height*(double)nudImageSizePY1.Value/100);
+				// a 1023x767 image at 50% and 50% gives 511x383. A side never drops below 1 pixel.
+				w=Math.Max(1,(int)(Image1.Width*(double)nudImageSizePX1.Value/100));
+				h=Math.Max(1,(int)(Image1.Height*(double)nudImageSizePY1.Value/100));
 			}
 			else
 			{
@@ -980,6 +990,8 @@ namespace iConverter
 			// original onto it with bicubic interpolation replaces those pixels with a smoother
 			// resample of the same size.
 			gra.DrawImage(Image1, 0,0,w,h);
+			gra.Dispose();
+			Image1.Dispose();
 
 			//画像をﾌｧｲﾙに保存
 			switch(cmbImageType.SelectedIndex)
@@ -988,7 +1000,7 @@ namespace iConverter
 					Image2.Save(filename_converd,ImageFormat.Bmp);
 					break;
 				case 1:	//EMF
-					Image2.Save(filename_converd,ImageFormat.Emf);
+					SaveMetafile(Image2,filename_converd,false);
 					break;
 				case 2:	//GIF
 					Image2.Save(filename_converd,ImageFormat.Gif);
@@ -1013,9 +1025,10 @@ namespace iConverter
 					Image2.Save(filename_converd,ImageFormat.Tiff);
 					break;
 				case 6:	//WMF
-					Image2.Save(filename_converd,ImageFormat.Wmf);
+					SaveMetafile(Image2,filename_converd,true);
 					break;
 			}
+			Image2.Dispose();
 
 			if(chbEndMessage.Checked==true)
 			{
@@ -1040,6 +1053,67 @@ namespace iConverter
 					return encoders[j]; 
 			}
 			return null; 
+		}
+
+		/// <summary>
+		/// EMF/WMF のｴﾝｺｰﾀﾞはないので、画像を1枚の24bit DIB として描くﾒﾀﾌｧｲﾙを書く
+		/// </summary>
+		private static void SaveMetafile(Bitmap image, string filename, bool wmf)
+		{
+			int w=image.Width, h=image.Height, stride=(w*3+3)/4*4;
+
+			//BITMAPINFOHEADER と、下の行から並べた画素
+			byte[] dib = new byte[40+stride*h];
+			BinaryWriter bw = new BinaryWriter(new MemoryStream(dib));
+			bw.Write(40); bw.Write(w); bw.Write(h); bw.Write((short)1); bw.Write((short)24); bw.Write(0); bw.Write(stride*h);
+			BitmapData bd = image.LockBits(new Rectangle(0,0,w,h), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+			for(int y=0; y<h; y++)
+			{
+				Marshal.Copy(new IntPtr(bd.Scan0.ToInt64()+(long)bd.Stride*(h-1-y)), dib, 40+stride*y, w*3);
+			}
+			image.UnlockBits(bd);
+
+			bw = new BinaryWriter(File.Create(filename));
+			if(wmf)
+			{
+				//Placeable ﾍｯﾀﾞ (1ｲﾝﾁ=96単位) と META_HEADER
+				short[] placeable = {unchecked((short)0xCDD7), unchecked((short)0x9AC6), 0, 0, 0, (short)w, (short)h, 96, 0, 0};
+				short sum=0;
+				foreach(short s in placeable){bw.Write(s); sum^=s;}
+				bw.Write(sum);
+				int size=(28+dib.Length)/2;
+				bw.Write((short)1); bw.Write((short)9); bw.Write((short)0x300); bw.Write(9+5+5+size+3); bw.Write((short)0); bw.Write(size); bw.Write((short)0);
+				//META_SETWINDOWORG, META_SETWINDOWEXT (引数は y, x の順)
+				bw.Write(5); bw.Write((short)0x20B); bw.Write((short)0); bw.Write((short)0);
+				bw.Write(5); bw.Write((short)0x20C); bw.Write((short)h); bw.Write((short)w);
+				//META_STRETCHDIB: SRCCOPY, DIB_RGB_COLORS, 元と先の高さ・幅・y・x
+				bw.Write(size); bw.Write((short)0xF43); bw.Write(0xCC0020); bw.Write((short)0);
+				bw.Write((short)h); bw.Write((short)w); bw.Write(0);
+				bw.Write((short)h); bw.Write((short)w); bw.Write(0);
+				bw.Write(dib);
+				//META_EOF
+				bw.Write(3); bw.Write((short)0);
+			}
+			else
+			{
+				//EMR_HEADER: 1ｲﾝﾁ=96ﾋﾟｸｾﾙの参照ﾃﾞﾊﾞｲｽ (480ﾋﾟｸｾﾙ=127mm)、枠は 0.01mm 単位
+				bw.Write(1); bw.Write(88);
+				bw.Write(0); bw.Write(0); bw.Write(w-1); bw.Write(h-1);
+				bw.Write(0); bw.Write(0); bw.Write((w-1)*2540/96); bw.Write((h-1)*2540/96);
+				bw.Write(0x464D4520); bw.Write(0x10000); bw.Write(88+80+dib.Length+20); bw.Write(3);
+				bw.Write((short)1); bw.Write((short)0); bw.Write(0); bw.Write(0); bw.Write(0);
+				bw.Write(480); bw.Write(480); bw.Write(127); bw.Write(127);
+				//EMR_STRETCHDIBITS: 範囲、先のx・y、元のx・y・幅・高さ、DIB の位置と長さ、DIB_RGB_COLORS, SRCCOPY、先の幅・高さ
+				bw.Write(0x51); bw.Write(80+dib.Length);
+				bw.Write(0); bw.Write(0); bw.Write(w-1); bw.Write(h-1);
+				bw.Write(0); bw.Write(0); bw.Write(0); bw.Write(0); bw.Write(w); bw.Write(h);
+				bw.Write(80); bw.Write(40); bw.Write(120); bw.Write(dib.Length-40);
+				bw.Write(0); bw.Write(0xCC0020); bw.Write(w); bw.Write(h);
+				bw.Write(dib);
+				//EMR_EOF
+				bw.Write(14); bw.Write(20); bw.Write(0); bw.Write(16); bw.Write(20);
+			}
+			bw.Close();
 		}
 
 		/// <summary>
@@ -1085,9 +1159,9 @@ namespace iConverter
 			IntPtr id = clsBrowseFolder.SHBrowseForFolder(ref info);
 			if ( id != IntPtr.Zero ) 
 			{
-				// The 256-character buffer matches the path limit that SHGetPathFromIDList writes
-				// into.
-				StringBuilder builder = new StringBuilder(256);
+				// The 260-character buffer matches the path limit (MAX_PATH) that SHGetPathFromIDList
+				// writes into.
+				StringBuilder builder = new StringBuilder(260);
 				//builderには、フォルダの名前がフルパスで返ってきます。
 				clsBrowseFolder.SHGetPathFromIDList(id,builder);
 				this.tbxOutputFolder.Text=builder.ToString();

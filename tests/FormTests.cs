@@ -113,8 +113,8 @@ namespace iConverter.Tests
 			frmiconverter frm = NewForm();
 			ComboBox types = Field<ComboBox>(frm, "cmbImageType");
 
-			// libgdiplus, like GDI+, has no EMF or WMF encoder and writes PNG data for them.
-			string[] expected = { "in.bmp Bmp", "in.emf Png", "in.gif Gif", "in.jpeg Jpeg", "in.png Png", "in.tiff Tiff", "in.wmf Png" };
+			// EMF and WMF have no encoder: the program writes those metafiles itself.
+			string[] expected = { "in.bmp Bmp", "in.emf Emf", "in.gif Gif", "in.jpeg Jpeg", "in.png Png", "in.tiff Tiff", "in.wmf Wmf" };
 			for (int i = 0; i < 7; i++)
 			{
 				types.SelectedIndex = i;
@@ -185,6 +185,9 @@ namespace iConverter.Tests
 
 			Assert.Equal(1, convert(Path.Combine(src, "notes.txt")));
 			Assert.Equal(new[] { "notes.txtは対応していないﾌｧｲﾙ形式です" }, texts);
+			File.WriteAllText(Path.Combine(src, "bad.png"), "x");
+			Assert.Equal(1, convert(Path.Combine(src, "bad.png")));
+			Assert.Equal(new[] { "bad.pngは画像として読み込めません" }, texts);
 
 			Field<ComboBox>(frm, "cmbImageType").SelectedIndex = 4;
 			Assert.Equal(1, convert(png));
