@@ -831,7 +831,7 @@ namespace iConverter
 		/// <summary>
 		/// 変換前後のﾌｧｲﾙ名をﾁｪｯｸする
 		/// </summary>
-		private int file_cheek(string filename_new,string filename)
+		private int file_check(string filename_new,string filename)
 		{
 			DialogResult dr;
 			// Comparing full paths catches the same file named in two ways, such as relative and
@@ -915,7 +915,7 @@ namespace iConverter
 		/// </summary>
 		private int image_converter(string filename)
 		{
-			string filename_converd="";
+			string filename_converted="";
 			int w,h;
 
 			// Only the extension is checked here. Content that is not a valid image is caught where
@@ -928,16 +928,16 @@ namespace iConverter
 			}
 			
 			//変換後のﾌｧｲﾙ名を取得する
-			filename_converd = CreateNewFile(filename,cmbImageType.SelectedIndex); 
+			filename_converted = CreateNewFile(filename,cmbImageType.SelectedIndex); 
 			// CreateNewFile returns an empty string on failure and also for a type index outside
 			// 0-6.
-			if(filename_converd=="")
+			if(filename_converted=="")
 			{
 				return(1);
 			}
 
 			//変換後のﾌｧｲﾙ名と変換前のﾌｧｲﾙ名のﾁｪｯｸを行う
-			if(file_cheek(filename_converd,filename)==1)
+			if(file_check(filename_converted,filename)==1)
 			{
 				return(1);
 			}
@@ -997,13 +997,13 @@ namespace iConverter
 			switch(cmbImageType.SelectedIndex)
 			{
 				case 0:	//BITMAP
-					Image2.Save(filename_converd,ImageFormat.Bmp);
+					Image2.Save(filename_converted,ImageFormat.Bmp);
 					break;
 				case 1:	//EMF
-					SaveMetafile(Image2,filename_converd,false);
+					SaveMetafile(Image2,filename_converted,false);
 					break;
 				case 2:	//GIF
-					Image2.Save(filename_converd,ImageFormat.Gif);
+					Image2.Save(filename_converted,ImageFormat.Gif);
 					break;
 				case 3:	//JPEG
 					// The JPEG case goes through the codec so a quality parameter can be passed.
@@ -1016,23 +1016,23 @@ namespace iConverter
 					// converted here.
 					ep = new EncoderParameter(enc, (long)nudJpegQuality.Value);
 					eps.Param[0] = ep;
-					Image2.Save(filename_converd,ici,eps);
+					Image2.Save(filename_converted,ici,eps);
 					break;
 				case 4:	//PNG
-					Image2.Save(filename_converd,ImageFormat.Png);
+					Image2.Save(filename_converted,ImageFormat.Png);
 					break;
 				case 5:	//TIFF
-					Image2.Save(filename_converd,ImageFormat.Tiff);
+					Image2.Save(filename_converted,ImageFormat.Tiff);
 					break;
 				case 6:	//WMF
-					SaveMetafile(Image2,filename_converd,true);
+					SaveMetafile(Image2,filename_converted,true);
 					break;
 			}
 			Image2.Dispose();
 
 			if(chbEndMessage.Checked==true)
 			{
-				MessageBox.Show(Path.GetFileName(filename_converd) +"の作成が終わりました",
+				MessageBox.Show(Path.GetFileName(filename_converted) +"の作成が終わりました",
 					"i-converter",MessageBoxButtons.OK,MessageBoxIcon.Information);
 			}
 			return(0);
