@@ -115,7 +115,7 @@ namespace iConverter.Tests
 
 			// EMF and WMF have no encoder: the program writes those metafiles itself.
 			string[] expected = { "in.bmp Bmp", "in.emf Emf", "in.gif Gif", "in.jpeg Jpeg", "in.png Png", "in.tiff Tiff", "in.wmf Wmf" };
-			for (int i = 0; i < 7; i++)
+			for (int i = 0; i < expected.Length; i++)
 			{
 				types.SelectedIndex = i;
 				Assert.Equal(0, Call(frm, "image_converter", jpg));
